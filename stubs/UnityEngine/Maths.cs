@@ -1,4 +1,4 @@
-// A plain stand-in for the Unity 4 engine, not the engine: the maths types that the scripts use.
+// A plain stand-in for the Unity 4 engine, not the engine: maths.
 using System;
 
 namespace UnityEngine
@@ -13,9 +13,7 @@ namespace UnityEngine
             this.y = y;
         }
 
-        /// <summary>
-        /// The unsigned angle between the two, in degrees (0 to 180).
-        /// </summary>
+        // The unsigned angle between the two, in degrees (0 to 180).
         public static float Angle(Vector2 from, Vector2 to)
         {
             return Mathf.Abs((float)Math.Atan2(from.x * to.y - from.y * to.x, from.x * to.x + from.y * to.y)) / Mathf.Deg2Rad;
@@ -40,9 +38,7 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
     }
 
-    /// <summary>
-    /// The scripts turn things about z only, so this holds its Euler angles and gives them back.
-    /// </summary>
+    // The scripts turn things about z only, so this holds its Euler angles.
     public struct Quaternion
     {
         public Vector3 eulerAngles;

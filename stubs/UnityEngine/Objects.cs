@@ -10,17 +10,14 @@ namespace UnityEngine
 
         public virtual string name { get; set; }
 
-        /// <summary>
-        /// Puts a copy of a GameObject, with copies of its components, into the scene, and wakes
-        /// its behaviours at once.
-        /// </summary>
+        // Copies a GameObject and its components into the scene, and wakes them at once.
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             var source = (GameObject)original;
             var copy = new GameObject(source.name + "(Clone)") { tag = source.tag, layer = source.layer };
             copy.transform.position = position;
             copy.transform.rotation = rotation;
-            // Index 0 is the Transform, which the copy has of its own.
+            // Index 0 is the Transform: the copy has its own.
             foreach (var component in source.components.Skip(1))
             {
                 var clone = (Component)component.MemberwiseClone();
@@ -34,9 +31,7 @@ namespace UnityEngine
             return copy;
         }
 
-        /// <summary>
-        /// Takes a GameObject out of the scene.
-        /// </summary>
+        // Takes a GameObject out of the scene.
         public static void Destroy(Object obj)
         {
             obj.destroyed = true;
@@ -52,9 +47,7 @@ namespace UnityEngine
         public int layer;
         internal readonly List<Component> components = new List<Component>();
 
-        /// <summary>
-        /// Makes an object in the scene, with its Transform.
-        /// </summary>
+        // Makes an object in the scene, with its Transform.
         public GameObject(string name)
         {
             this.name = name;
@@ -74,9 +67,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
-        /// <summary>
-        /// This object's components first, then each child's in order, disabled ones included.
-        /// </summary>
+        // This object's first, then each child's in order, disabled ones included.
         public T[] GetComponentsInChildren<T>()
         {
             return components.OfType<T>().Concat(transform.children.SelectMany(child => child.gameObject.GetComponentsInChildren<T>())).ToArray();
@@ -126,9 +117,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>
-        /// The place in the world: the parent's, plus this one's offset from it.
-        /// </summary>
+        // In the world, following the parent.
         public Vector3 position
         {
             get => parent == null ? localPosition : parent.position + localPosition;
@@ -153,14 +142,10 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        /// <summary>
-        /// The camera of the object tagged "MainCamera".
-        /// </summary>
+        // The camera of the object tagged "MainCamera".
         public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>();
 
-        /// <summary>
-        /// One world unit is one screen pixel.
-        /// </summary>
+        // One world unit is one screen pixel.
         public Vector3 WorldToScreenPoint(Vector3 position) => position;
     }
 }

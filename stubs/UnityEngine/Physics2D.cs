@@ -1,5 +1,4 @@
-// A plain stand-in for the Unity 4 engine, not the engine: 2D physics that records what it is
-// told and answers overlaps, and moves nothing by itself.
+// A plain stand-in for the Unity 4 engine, not the engine: 2D physics that moves nothing by itself.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -10,9 +9,7 @@ namespace UnityEngine
         public Vector2 velocity;
         public float gravityScale = 1f;
 
-        /// <summary>
-        /// With mass 1, the force acts for one fixed step.
-        /// </summary>
+        // With mass 1, the force acts for one fixed step.
         public void AddForce(Vector2 force)
         {
             velocity = new Vector2(velocity.x + force.x * Time.fixedDeltaTime, velocity.y + force.y * Time.fixedDeltaTime);
@@ -63,10 +60,7 @@ namespace UnityEngine
         // Pairs of layers and pairs of colliders, each pair in both orders.
         internal static readonly HashSet<(object, object)> ignored = new HashSet<(object, object)>();
 
-        /// <summary>
-        /// An enabled collider on a layer in the mask whose object lies within radius of the point,
-        /// else null.
-        /// </summary>
+        // An enabled collider on a layer in the mask, within radius of the point, else null.
         public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask)
         {
             foreach (var o in Engine.scene)
