@@ -33,6 +33,7 @@ public class SlingTests
     [InlineData(5f, -3f, true, -30.96f)]
     [InlineData(-5f, 3f, false, 149.04f)]
     [InlineData(-5f, -3f, false, 210.96f)]
+    [InlineData(-5f, 0f, false, 180f)]
     public void ForceVectorFollowsTheAimForEachFacing(float x, float y, bool isRight, float degrees)
     {
         Vector2 force = Aimed(x, y, isRight).getForceVector();

@@ -42,7 +42,7 @@ namespace Assets.Scripts
             {
                 angle = 180f + shootingAngle;
             }
-            else if (direction.y > 0 && !isRight)
+            else if (direction.y >= 0 && !isRight)
             {
                 angle = 180f - shootingAngle;
             }
