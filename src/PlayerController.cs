@@ -4,7 +4,7 @@ using Assets.Scripts;
 /// <summary>
 /// Reads input on each physics step. The ladder flags come from the trigger and collision
 /// callbacks, and isOnLadder is cleared at the end of every step, so it holds only while contact
-/// keeps being reported.
+/// keeps being reported. Key presses are those that Update has kept since the last step.
 /// </summary>
 public class PlayerController : LCBehaviour
 {
@@ -30,6 +30,8 @@ public class PlayerController : LCBehaviour
 	public bool isTriggered = false;
 	public GameObject activeTrigger;
 
+	private bool usePressed, jumpPressed, upPressed, downPressed;
+
     private Animator anim;
     public GameObject slingAmmo;
     private Weapons weapon;
@@ -47,7 +49,7 @@ public class PlayerController : LCBehaviour
 			Die();
         }
 
-		if (isTriggered && Input.GetKeyDown (KeyCode.E))
+		if (isTriggered && usePressed)
 		{
 			activeTrigger.GetComponent<Trigger> ().Action ();
         }
@@ -55,7 +57,7 @@ public class PlayerController : LCBehaviour
 		// The jump is only allowed while a circle of groundRadius at groundCheck overlaps a
 		// whatIsGround layer.
 		isGrounded = Physics2D.OverlapCircle(groundCheck.position, groundRadius, whatIsGround);
-		if (isGrounded && Input.GetKeyDown (KeyCode.Space))
+		if (isGrounded && jumpPressed)
 		{
             rigidbody2D.AddForce(new Vector2(0, jumpForce));
         }
@@ -93,7 +95,7 @@ public class PlayerController : LCBehaviour
 			{
                 if (isOnLadderBottom)
 						{
-					if (Input.GetKeyDown(KeyCode.W))
+					if (upPressed)
 					{
 						isClimbingLadder = true;
 						rigidbody2D.velocity = new Vector2(rigidbody2D.velocity.x, ladderSpeed);
@@ -101,7 +103,7 @@ public class PlayerController : LCBehaviour
 						}
 						else if (isOnLadderTop)
 						{
-					if (Input.GetKeyDown(KeyCode.S))
+					if (downPressed)
 					{
 						isClimbingLadder = true;
 						rigidbody2D.velocity = new Vector2(rigidbody2D.velocity.x, -ladderSpeed);
@@ -131,11 +133,16 @@ public class PlayerController : LCBehaviour
 		// This is set again next step by the stay callbacks while the player still touches the
 		// "Ladder" object.
 		isOnLadder = false;
+		usePressed = jumpPressed = upPressed = downPressed = false;
     }
 
     void Update()
     {
-
+        // A key is down for one frame, which may hold no physics step or several.
+        usePressed |= Input.GetKeyDown(KeyCode.E);
+        jumpPressed |= Input.GetKeyDown(KeyCode.Space);
+        upPressed |= Input.GetKeyDown(KeyCode.W);
+        downPressed |= Input.GetKeyDown(KeyCode.S);
     }
 
 	/// <summary>

@@ -29,11 +29,16 @@ public class JobTests
     [Fact]
     public void JumpPushesUpOnlyFromTheGround()
     {
-        Play.Run("at=0,5 Space");
+        Play.Run("at=0,5 Space x2");
         Assert.Equal(0f, Velocity.y);
         Play.Run("at=0,0");
-        Play.Run("Space");
-        Assert.Equal(4500f * Time.fixedDeltaTime, Velocity.y, 3);
+        Play.Run("Space x2");
+        Assert.Equal(90f, Velocity.y, 3);
+        Play.Run("");
+        Input.held.Add(KeyCode.Space);
+        Engine.Frame();
+        Play.Run("");
+        Assert.Equal(180f, Velocity.y, 3);
     }
 
     [Fact]
@@ -87,15 +92,16 @@ public class JobTests
         var door = Play.Find("TrapDoor");
         var handle = Play.Find("Handle").transform;
         Play.Run("E");
-        Assert.True(door.GetComponent<EdgeCollider2D>().enabled);
         Play.Run("touch=Lever");
+        Assert.True(door.GetComponent<EdgeCollider2D>().enabled);
         Play.Run("touch=Lever E");
+        Play.Run("touch=Lever");
         Assert.False(door.GetComponent<EdgeCollider2D>().enabled);
         Assert.All(door.GetComponentsInChildren<Collider2D>().Skip(1), collider => Assert.True(collider.enabled));
         Assert.All(door.GetComponentsInChildren<HingeJoint2D>(), hinge => Assert.False(hinge.useLimits));
         Assert.Equal(90f, handle.rotation.eulerAngles.z);
-        Play.Run("touch=Lever");
         Play.Run("touch=Lever E");
+        Play.Run("touch=Lever");
         Assert.Equal(0f, handle.rotation.eulerAngles.z);
     }
 
