@@ -234,9 +234,7 @@ public class PlayerController : LCBehaviour
 		{
 			if (perform)
 			{
-                float multiplier = 1f;
-				
-				rigidbody2D.velocity = new Vector2(rigidbody2D.velocity.x, ladderSpeed * multiplier);
+				rigidbody2D.velocity = new Vector2(rigidbody2D.velocity.x, ladderSpeed);
 			}
 			else
 			{
