@@ -208,31 +208,31 @@ public class PlayerController : LCBehaviour
 
 	/// <summary>
 	/// W climbs at ladderSpeed. S descends, but not at the bottom check. With neither key, vertical
-	/// motion stops. isUp only marks that a key is held, and perform picks W.
+	/// motion stops.
 	/// </summary>
 	void MoveOnLadder()
 	{
         //sets direction of your vertical movement
-		bool isUp = false;
-        bool perform = false;
+		bool isMoving = false;
+        bool isUp = false;
 		if (Input.GetKey(KeyCode.W))
 		{
+			isMoving = true;
 			isUp = true;
-			perform = true;
 		}
 		else if (Input.GetKey(KeyCode.S))
 		{
-			isUp = true;
-			perform = false;
+			isMoving = true;
+			isUp = false;
 		}
 		else
 		{
 			rigidbody2D.velocity = new Vector2(rigidbody2D.velocity.x, 0);
 		}
 		
-		if (isUp)
+		if (isMoving)
 		{
-			if (perform)
+			if (isUp)
 			{
 				rigidbody2D.velocity = new Vector2(rigidbody2D.velocity.x, ladderSpeed);
 			}
