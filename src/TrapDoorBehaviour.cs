@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class TrapDoorBehaviour : TriggerObjectsBase {
 	
-	HingeJoint2D h1;
-	HingeJoint2D h2;
+	HingeJoint2D topHinge;
+	HingeJoint2D bottomHinge;
 
 	/// <summary>
 	/// At least two child hinge joints are needed. The first two are held by their limits until
@@ -11,10 +11,10 @@ public class TrapDoorBehaviour : TriggerObjectsBase {
 	/// </summary>
 	void Start () 
 	{
-		this.h1 = this.GetComponentsInChildren<HingeJoint2D>()[0];
-		this.h2 = this.GetComponentsInChildren<HingeJoint2D>()[1];
-		this.h1.useLimits = true;
-		this.h2.useLimits = true;
+		this.topHinge = this.GetComponentsInChildren<HingeJoint2D>()[0];
+		this.bottomHinge = this.GetComponentsInChildren<HingeJoint2D>()[1];
+		this.topHinge.useLimits = true;
+		this.bottomHinge.useLimits = true;
 	}
 	
 	void Update () 
@@ -39,6 +39,6 @@ public class TrapDoorBehaviour : TriggerObjectsBase {
 
 		topSprite.enabled = bottomSprite.enabled = true;
 
-		this.h1.useLimits = this.h2.useLimits = false;
+		this.topHinge.useLimits = this.bottomHinge.useLimits = false;
 	}
 }
